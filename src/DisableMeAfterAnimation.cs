@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class DisableMeAfterAnimation : MonoBehaviour
+{
+    public void disableMe()
+    {
+        gameObject.SetActive(false);
+    }
+}
