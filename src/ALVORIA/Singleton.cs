@@ -1,0 +1,18 @@
+namespace ALVORIA {
+	/// <summary>
+	/// The one shared instance of T, made on first use. Lang.Instance and Singleton&lt;Lang&gt;.Instance
+	/// are the same object.
+	/// </summary>
+	public class Singleton<T> where T : class, new() {
+		private static T _instance;
+
+		public static T Instance {
+			get {
+				if (_instance == null) {
+					_instance = new T();
+				}
+				return _instance;
+			}
+		}
+	}
+}
