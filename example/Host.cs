@@ -38,6 +38,7 @@ public static class Host
         if (words.Length == 0 || words[0].StartsWith("#")) return string.Empty;
         string rest = words.Length > 1 ? words[1].Trim() : string.Empty;
         string[] args = rest.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        Engine.StartPending();
         switch (words[0])
         {
             case "click": Click(Active(args[0], args.Length > 1 ? int.Parse(args[1]) : 1)); break;

@@ -457,6 +457,7 @@ public static class Scenes
     static void Game()
     {
         Common("GameMusic", out _);
+        Obj("AudioAssistant").AddComponent<GameCore.AudioAssistant>().music = Asset<AudioClip>("GameMusic");
         Match3Board board = Obj("Board").AddComponent<Match3Board>();
         board.level = PlayerProfile.control != null ? PlayerProfile.control.currentLevel : 1;
         board.movesText = Label("Moves", null);
@@ -536,7 +537,9 @@ public static class Scenes
         buggy.transform.position = new Vector3(23, 0, 0);
         buggy.AddComponent<Collider>().isTrigger = true;
         buggy.AddComponent<NavMeshAgent>();
-        buggy.AddComponent<navMove>().direction = new Vector3(1, 0, 0);
+        navMove walkerOnNavMesh = buggy.AddComponent<navMove>();
+        walkerOnNavMesh.direction = new Vector3(1, 0, 0);
+        walkerOnNavMesh.speed = 0.1f;
         foreach (var (name, x) in new[] { ("Crate", 22f), ("FarCrate", 30f) })
         {
             GameObject crate = Obj(name);

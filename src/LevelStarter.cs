@@ -11,6 +11,8 @@ using UnityEngine.Events;
 public class LevelStarter : MonoBehaviour
 {
 	public GameObject loadingScreen;
+	// The kit's events are static and outlive the scene, so the listeners are added only once.
+	private static bool listenersAdded;
 
 	public void StartLevel(int levelToStart)
 	{
@@ -27,6 +29,8 @@ public class LevelStarter : MonoBehaviour
 		// The counters are static and outlive a level, so they are cleared here; otherwise trophy
 		// progress would include pieces from an earlier level.
 		LevelBreaksInfo.Reset();
+		if (listenersAdded) return;
+		listenersAdded = true;
 		Project.onLevelEnd.AddListener(() => {
 			LevelStarter.SaveEndLevel("nivel terminat");
 		});

@@ -341,9 +341,9 @@ public class MainMenuManager : MonoBehaviour
                 BinaryFormatter bf = new BinaryFormatter(); 
                 FileStream file = File.Open(Defines.GetSavePath() + "/profile" + (i + 1) + ".dat", FileMode.Open);     
 
-                PlayerProfile.control.playerdata = (PlayerData)bf.Deserialize(file);
+                PlayerData slotData = (PlayerData)bf.Deserialize(file);
                 file.Close();
-                profileSlot[i].profileSlotName.text = PlayerProfile.control.playerdata.Name.ToString();
+                profileSlot[i].profileSlotName.text = slotData.Name.ToString();
                 profileSlot[i].profileSlotButtonText.text = Lang.Instance.GetString("main_menu_load");
                 tmpTotalProfilesFound += 1;
                 profileDeleteButton[i].SetActive(true);

@@ -58,9 +58,11 @@ public class Trophy
 			progressMax=goal[level-1];
 
         }
-        // At level 3 the trophy closes only when progress equals progressMax exactly.
-        if(level==3 && progress == progressMax){
+        // At level 3 the trophy closes once progress reaches or passes progressMax, and the
+        // progress stops at the goal.
+        if(level==3 && progress >= progressMax){
             stillActive = false;
+            progress = progressMax;
             totalRewards = totalRewards + reward[2];
         }
 		else{

@@ -1,6 +1,6 @@
 // Stand-in for the match-3 kit behind the Game scene: the types the scripts name (Project's
 // events, the piece kinds, CurrentUser and UserUtils, stars, sessions, booster buttons,
-// GameCore.AudioAssistant) and a plain board the player drives: clearing pieces fires
+// GameCore.AudioAssistant, which plays the Game scene's music) and a plain board the player drives: clearing pieces fires
 // Project.onSlotContentDestroyed, scoring earns stars and counts moves, ending fires
 // Project.onLevelEnd and shows the level-end popup. Not the kit's code.
 using System;
@@ -133,10 +133,23 @@ public class BoosterButton : MonoBehaviour
 
 namespace GameCore
 {
-    public class AudioAssistant
+    /// <summary>The kit's sound: in the Game scene it plays the level music at the global music
+    /// volume, paused while the window is out of focus.</summary>
+    public class AudioAssistant : MonoBehaviour
     {
         public float musicVolume;
         public float sfxVolume;
+        public AudioClip music;
+
+        private void Start()
+        {
+            EazyTools.SoundManager.SoundManager.PlayMusic(music, EazyTools.SoundManager.SoundManager.globalMusicVolume, true, false, 1f, 1f);
+        }
+
+        private void Update()
+        {
+            EazyTools.SoundManager.SoundManager.musicPaused = !Application.isFocused;
+        }
     }
 }
 

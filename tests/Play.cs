@@ -1,6 +1,8 @@
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -30,6 +32,22 @@ public abstract class Play : IDisposable
         Start("MainMenu");
         Do("type InputName " + name, "click ButtonCreate");
     }
+
+    /// <summary>Loads a scene keeping the current profile, as the game's own loads do.</summary>
+    protected void Load(string scene) { Engine.LoadScene(scene); Engine.Frame(); }
+
+    /// <summary>A started profile's town.</summary>
+    protected void Town(Action<PlayerData> setup = null)
+    {
+        NewProfile();
+        Profile.gameStarted = 1;
+        if (setup != null) setup(Profile);
+        Do("click ButtonPlay", "wait 0.1");
+    }
+
+    protected static string Text(string name) { return Host.Active(name).GetComponent<Text>().text; }
+    protected static bool Shown(string name) { return Engine.Objects.Any(o => o.name == name && o.activeInHierarchy); }
+    protected string SavePath(int slot) { return Path.Combine(data, "Saves", "profile" + slot + ".dat"); }
 
     public void Dispose() { if (Directory.Exists(data)) Directory.Delete(data, true); }
 }

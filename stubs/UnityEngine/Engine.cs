@@ -67,7 +67,7 @@ namespace UnityEngine
         public static void Frame()
         {
             frame++;
-            foreach (Behaviour b in Live<Behaviour>().Where(b => !b.started)) { b.started = true; Call(b, "Start"); }
+            StartPending();
             foreach (Behaviour b in Live<Behaviour>().Where(b => b.started)) Call(b, "Update");
             StepCoroutines();
             foreach (Behaviour b in Live<Behaviour>().Where(b => b.started)) Call(b, "LateUpdate");
@@ -76,6 +76,13 @@ namespace UnityEngine
             keysDown.Clear();
             foreach (KeyCode key in keysHeld.Keys.ToList()) if (--keysHeld[key] <= 0) keysHeld.Remove(key);
             EndOfFrame();
+        }
+
+        /// <summary>Start on every live script that has not started yet, as before a frame's
+        /// input and updates.</summary>
+        public static void StartPending()
+        {
+            foreach (Behaviour b in Live<Behaviour>().Where(b => !b.started)) { b.started = true; Call(b, "Start"); }
         }
 
         private static List<T> Live<T>() where T : Behaviour
@@ -159,6 +166,8 @@ namespace UnityEngine
             foreach (Component c in components.Skip(first).ToList()) if (c != null && c.gameObject.activeInHierarchy) Wake(c);
             foreach (AsyncOperation op in pendingLoads) op.isDone = true;
             pendingLoads.Clear();
+            foreach (Object o in destroyQueue.ToList()) Kill(o);
+            destroyQueue.Clear();
         }
 
         private static void Kill(Object o)
