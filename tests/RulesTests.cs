@@ -71,6 +71,29 @@ public class TrophyTests
     }
 }
 
+public class TrophyClosingTests
+{
+    [Fact]
+    public void ThirdLevelClosesWhenProgressPassesItsGoal()
+    {
+        Trophy t = new Trophy();
+        t.createTrophy(0, "Glass", "a", "b", "c", 250, 500, 800, 3, 6, 10);
+        t.level = 1;
+        t.stillActive = true;
+        t.progressMax = 250;
+        t.addProgress(250);
+        t.addProgress(500);
+        t.addProgress(790);
+        Assert.True(t.stillActive);
+        t.addProgress(30);
+        Assert.False(t.stillActive);
+        Assert.Equal(19, t.totalRewards);
+        Assert.Equal(800, t.progress);
+        t.addProgress(30);
+        Assert.Equal(19, t.totalRewards);
+    }
+}
+
 public class LangTests
 {
     [Fact]
