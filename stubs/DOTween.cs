@@ -7,8 +7,8 @@ using UnityEngine;
 
 namespace DG.Tweening
 {
-    public enum RotateMode { Fast, FastBeyond360, WorldAxisAdd, LocalAxisAdd }
-    public enum Ease { Unset, Linear, InSine, OutSine, InOutSine, OutQuad, InOutQuad }
+    public enum RotateMode { Fast, LocalAxisAdd }
+    public enum Ease { Unset, Linear }
 
     public class Tween
     {

@@ -77,12 +77,6 @@ namespace SWS
         {
             if (tween != null && tween.elapsed < tween.Duration()) tween.playing = true;
         }
-
-        public void Stop()
-        {
-            if (tween != null) tween.playing = false;
-            tween = null;
-        }
     }
 
     /// <summary>Walks in its direction at its speed while its agent is on, until stopped.</summary>

@@ -69,28 +69,21 @@ public class TrophyTests
         Assert.Equal(20, t.progressMax);
         Assert.Equal(1, t.totalRewards);
     }
-}
 
-public class TrophyClosingTests
-{
     [Fact]
     public void ThirdLevelClosesWhenProgressPassesItsGoal()
     {
-        Trophy t = new Trophy();
-        t.createTrophy(0, "Glass", "a", "b", "c", 250, 500, 800, 3, 6, 10);
-        t.level = 1;
-        t.stillActive = true;
-        t.progressMax = 250;
-        t.addProgress(250);
-        t.addProgress(500);
-        t.addProgress(790);
+        Trophy t = Make();
+        t.addProgress(10);
+        t.addProgress(20);
+        t.addProgress(25);
         Assert.True(t.stillActive);
-        t.addProgress(30);
+        t.addProgress(10);
         Assert.False(t.stillActive);
-        Assert.Equal(19, t.totalRewards);
-        Assert.Equal(800, t.progress);
-        t.addProgress(30);
-        Assert.Equal(19, t.totalRewards);
+        Assert.Equal(6, t.totalRewards);
+        Assert.Equal(30, t.progress);
+        t.addProgress(10);
+        Assert.Equal(6, t.totalRewards);
     }
 }
 

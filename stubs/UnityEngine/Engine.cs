@@ -257,11 +257,9 @@ namespace UnityEngine
         public static void SetFloat(string key, float value) { Set(key, value.ToString(CultureInfo.InvariantCulture)); }
         public static int GetInt(string key, int defaultValue = 0) { string v; return Values().TryGetValue(key, out v) ? int.Parse(v, CultureInfo.InvariantCulture) : defaultValue; }
         public static float GetFloat(string key, float defaultValue = 0) { string v; return Values().TryGetValue(key, out v) ? float.Parse(v, CultureInfo.InvariantCulture) : defaultValue; }
-        public static bool HasKey(string key) { return Values().ContainsKey(key); }
-        public static void Save() { }
     }
 
-    public enum KeyCode { None, Return, Escape, Space, UpArrow, DownArrow, LeftArrow, RightArrow }
+    public enum KeyCode { Return, UpArrow, DownArrow, LeftArrow, RightArrow }
 
     public static class Input
     {
@@ -299,7 +297,6 @@ namespace UnityEngine
         private static readonly System.Random random = new System.Random();
         /// <summary>The maximum is excluded.</summary>
         public static int Range(int min, int max) { return random.Next(min, max); }
-        public static float Range(float min, float max) { return min + (float)random.NextDouble() * (max - min); }
     }
 
     public static class Mathf

@@ -82,10 +82,7 @@ namespace UnityEngine
         public bool enabled = true;
     }
 
-    public class Collision
-    {
-        public Collider collider;
-    }
+    public class Collision { }
 
     public class Rigidbody : Component
     {

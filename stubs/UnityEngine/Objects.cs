@@ -50,8 +50,6 @@ namespace UnityEngine
             return (T)(object)copy.components[source.components.IndexOf((Component)(object)original)];
         }
 
-        public static T Instantiate<T>(T original) where T : Object { return Instantiate(original, null); }
-
         /// <summary>The components of that type on active objects, as an array of that element type.</summary>
         public static Object[] FindObjectsOfType(Type type)
         {
@@ -74,7 +72,6 @@ namespace UnityEngine
         public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
         public T GetComponentInChildren<T>() { return gameObject.GetComponentInChildren<T>(); }
         public T[] GetComponentsInChildren<T>() { return gameObject.GetComponentsInChildren<T>(); }
-        public void SendMessage(string methodName, object value = null) { gameObject.SendMessage(methodName, value); }
 
         internal bool awoken;
         internal bool started;
@@ -85,7 +82,6 @@ namespace UnityEngine
     public class Behaviour : Component
     {
         public bool enabled { get; set; } = true;
-        public bool isActiveAndEnabled { get { return enabled && gameObject.activeInHierarchy; } }
     }
 
     public class Coroutine
@@ -109,8 +105,6 @@ namespace UnityEngine
             object[] args = parameters.Length == 0 ? null : new[] { Convert.ChangeType(value, parameters[0].ParameterType) };
             return StartCoroutine((IEnumerator)method.Invoke(this, args));
         }
-
-        public void StopAllCoroutines() { Engine.coroutines.RemoveAll(c => c.owner == this); }
     }
 
     public class GameObject : Object
@@ -246,7 +240,6 @@ namespace UnityEngine
         public Transform parent { get; private set; }
         public Vector3 position;
         public Vector3 localEulerAngles;
-        public Vector3 localScale = new Vector3(1, 1, 1);
 
         public Transform root { get { return parent == null ? this : parent.root; } }
         public int childCount { get { return children.Count; } }
@@ -266,7 +259,6 @@ namespace UnityEngine
         {
             position = other.position;
             localEulerAngles = other.localEulerAngles;
-            localScale = other.localScale;
         }
     }
 

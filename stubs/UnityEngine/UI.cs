@@ -9,16 +9,14 @@ namespace UnityEngine.UI
 
     public class Image : MonoBehaviour { public Sprite sprite; }
 
-    public class Selectable : MonoBehaviour { public bool interactable = true; }
-
-    public class Button : Selectable
+    public class Button : MonoBehaviour
     {
         public class ButtonClickedEvent : UnityEvent { }
         public ButtonClickedEvent onClick = new ButtonClickedEvent();
     }
 
     /// <summary>Setting value clamps it and fires onValueChanged when it changes.</summary>
-    public class Slider : Selectable
+    public class Slider : MonoBehaviour
     {
         public class SliderEvent : UnityEvent<float> { }
         public SliderEvent onValueChanged = new SliderEvent();
@@ -42,7 +40,7 @@ namespace UnityEngine.UI
     public class ToggleGroup : MonoBehaviour { }
 
     /// <summary>In a group only one toggle is on: turning one on turns the others off.</summary>
-    public class Toggle : Selectable
+    public class Toggle : MonoBehaviour
     {
         public class ToggleEvent : UnityEvent<bool> { }
         public ToggleEvent onValueChanged = new ToggleEvent();
@@ -64,10 +62,8 @@ namespace UnityEngine.UI
     }
 
     /// <summary>Typed text shows in its text component; Select gives it the focus.</summary>
-    public class InputField : Selectable
+    public class InputField : MonoBehaviour
     {
-        public class OnChangeEvent : UnityEvent<string> { }
-        public OnChangeEvent onValueChanged = new OnChangeEvent();
         public Text textComponent;
         public bool isFocused { get; private set; }
         private string current = string.Empty;
@@ -79,7 +75,6 @@ namespace UnityEngine.UI
             {
                 current = value;
                 if (textComponent != null) textComponent.text = value;
-                onValueChanged.Invoke(value);
             }
         }
 
