@@ -499,6 +499,7 @@ public static class Scenes
 
     static void Demo()
     {
+        Common("DemoMusic", out _);
         Obj("MainCamera").tag = "MainCamera";
 
         // A walker that stops at each waypoint to show its text.

@@ -662,7 +662,7 @@ public class FarmManager : MonoBehaviour {
             PlayerProfile.control.playerdata.IncreaseBoosterBy(boosterToUpgrade, quantity);
             PlayerProfile.control.playerdata.crystals -= priceToPay;
             soundsManager.playUI_Purchase();
-            panelBoosters.SetActive(false);
+            hideBuyBoosterPanel();
         }
         else {
             // Shows the shortfall on the button that was pressed. For example, 3 crystals against

@@ -67,14 +67,15 @@ public class TownTests : Play
     [Fact]
     public void BoostersAreBoughtWithCrystalsUpTo99()
     {
-        Town(p => { p.building[1] = 1; p.tierBuildings = 1; p.crystals = 50; });
+        Town(p => { p.building[1] = 1; p.tierBuildings = 1; p.crystals = 50; p.volumeSFX = 0.4f; });
         Do("click ButtonTornado");
         Assert.Equal(new[] { "5", "22", "40" }, new[] { Text("Price1"), Text("Price5"), Text("Price10") });
         Do("click ButtonBuy10");
         Assert.Equal(10, Profile.crystals);
         Assert.Equal("10", Text("TornadoCount"));
         Assert.False(Shown("PanelBoosters"));
-        Assert.Contains("Purchase at 1", SoundManager.uiSoundsPlayed);
+        Assert.Contains("Purchase at 0.4", SoundManager.uiSoundsPlayed);
+        Assert.Contains("camera free", Host.Show("MainCamera"));
         Do("click ButtonTornado", "click ButtonBuy5");
         Assert.Equal("Need 12", Text("Price5"));
         Assert.Equal(10, Profile.crystals);
