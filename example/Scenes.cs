@@ -194,15 +194,23 @@ public static class Scenes
 
     // ---------- IntroTown ----------
 
-    static void IntroTown()
+    /// <summary>The intro's or outro's manager, with the scene's sounds and dialogs wired to it.</summary>
+    static T CutScene<T>(string music, out DialogManager dialogs) where T : MonoBehaviour, new()
     {
         SoundsManager sounds;
-        Common("IntroMusic", out sounds);
-        IntroSceneManager intro = Obj("IntroSceneManager").AddComponent<IntroSceneManager>();
-        DialogManager dialogs = Dialogs();
+        Common(music, out sounds);
+        T manager = Obj(typeof(T).Name).AddComponent<T>();
+        dialogs = Dialogs();
+        Set(manager, "dialogManager", dialogs);
+        Set(manager, "soundManager", sounds);
+        return manager;
+    }
+
+    static void IntroTown()
+    {
+        DialogManager dialogs;
+        IntroSceneManager intro = CutScene<IntroSceneManager>("IntroMusic", out dialogs);
         dialogs.myIntroSceneManager = intro;
-        Set(intro, "dialogManager", dialogs);
-        Set(intro, "soundManager", sounds);
         intro.carOld = Obj("CarOld");
         intro.carNew = Obj("CarNew", null, false);
         intro.fadeIn = Obj("FadeIn", null, false);
@@ -215,13 +223,9 @@ public static class Scenes
 
     static void OutroTown()
     {
-        SoundsManager sounds;
-        Common("OutroMusic", out sounds);
-        OutroSceneManager outro = Obj("OutroSceneManager").AddComponent<OutroSceneManager>();
-        DialogManager dialogs = Dialogs();
+        DialogManager dialogs;
+        OutroSceneManager outro = CutScene<OutroSceneManager>("OutroMusic", out dialogs);
         dialogs.myOutroManager = outro;
-        Set(outro, "dialogManager", dialogs);
-        Set(outro, "soundManager", sounds);
         outro.fadeIn = Obj("FadeIn");
         outro.fadeOut = Obj("FadeOut", null, false);
         outro.buttonTheEnd = Button("ButtonTheEnd", null, outro, "backToMainMenu", null, false);

@@ -151,8 +151,7 @@ namespace UnityEngine
 
         private static void EndOfFrame()
         {
-            foreach (Object o in destroyQueue.ToList()) Kill(o);
-            destroyQueue.Clear();
+            KillDestroyed();
             if (pendingScene == null) return;
             string name = pendingScene;
             pendingScene = null;
@@ -166,6 +165,11 @@ namespace UnityEngine
             foreach (Component c in components.Skip(first).ToList()) if (c != null && c.gameObject.activeInHierarchy) Wake(c);
             foreach (AsyncOperation op in pendingLoads) op.isDone = true;
             pendingLoads.Clear();
+            KillDestroyed();
+        }
+
+        private static void KillDestroyed()
+        {
             foreach (Object o in destroyQueue.ToList()) Kill(o);
             destroyQueue.Clear();
         }
