@@ -51,6 +51,7 @@ public static class Host
             case "show": return Show(rest);
             case "clear": Board().Clear(args[0], args.Length > 1 ? int.Parse(args[1]) : 1, args.Length > 2 ? int.Parse(args[2]) : 0); break;
             case "score": Board().Score(int.Parse(args[0])); break;
+            case "use": Board().Use(args[0]); break;
             case "end": Board().End(); break;
             case "touch": Active(args[0]).SendMessage("OnTriggerEnter", new Collider()); break;
             default: return "unknown command: " + words[0] + "\n";

@@ -43,7 +43,7 @@ public class PeopleCelebrate : MonoBehaviour
         int sec = Random.Range(2, 5);
         yield return new WaitForSeconds(sec);
 
-        randAnim = Random.Range(0, 4);
+        randAnim = Random.Range(0, 5);
         playAnim(randAnim);
     }
 }

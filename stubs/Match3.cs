@@ -1,8 +1,9 @@
 // Stand-in for the match-3 kit behind the Game scene: the types the scripts name (Project's
 // events, the piece kinds, CurrentUser and UserUtils, stars, sessions, booster buttons,
 // GameCore.AudioAssistant, which plays the Game scene's music) and a plain board the player drives: clearing pieces fires
-// Project.onSlotContentDestroyed, scoring earns stars and counts moves, ending fires
-// Project.onLevelEnd and shows the level-end popup. Not the kit's code.
+// Project.onSlotContentDestroyed, scoring earns stars and counts moves, using a booster takes one
+// off the device and counts it for the level, ending fires Project.onLevelEnd and shows the
+// level-end popup. Not the kit's code.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -197,6 +198,18 @@ public class Match3Board : MonoBehaviour
         if (movesText != null) movesText.text = "Moves " + SessionInfo.current.moves;
         for (int star = before; star < ScoreStarFromMemory.HowManyStars(level); star++)
             ScoreBar.onStarGet?.Invoke((StarType)star);
+    }
+
+    /// <summary>Uses a Tornado, Glove or Firework when the device holds one: it is taken off the
+    /// device, the booster buttons are redrawn and the level counts the use.</summary>
+    public void Use(string booster)
+    {
+        ItemID item = (ItemID)Enum.Parse(typeof(ItemID), booster, true);
+        if (CurrentUser.main[item] < 1) return;
+        CurrentUser.main[item]--;
+        UserUtils.WriteProfileOnDevice(CurrentUser.main);
+        foreach (BoosterButton button in FindObjectsOfType(typeof(BoosterButton))) button.Refresh();
+        LevelBreaksInfo.Add(char.ToUpperInvariant(booster[0]) + booster.Substring(1).ToLowerInvariant());
     }
 
     public void End()

@@ -83,6 +83,21 @@ public class GameTests : Play
     }
 
     [Fact]
+    public void BoostersUsedInALevelCountForTheirTrophies()
+    {
+        Town(p => { p.building[0] = 1; p.tierBuildings = 1; });
+        StartLevel();
+        Profile.SetBoosterCount(ItemID.tornado, 5);
+        Do("use Tornado", "use Tornado", "use Glove");
+        Assert.Equal("3", Text("TornadoCount"));
+        Do("end");
+        Assert.Equal(2, Profile.trophy[3].progress);
+        Assert.Equal(0, Profile.trophy[8].progress);
+        Assert.Equal(3, UserUtils.ReadProfileFromDevice()[ItemID.tornado]);
+        Assert.Equal(0, UserUtils.ReadProfileFromDevice()[ItemID.glove]);
+    }
+
+    [Fact]
     public void LevelHundredEndsWithTheLastDialogAndTheOutro()
     {
         Town(p => { p.building[0] = 1; p.tierBuildings = 1; p.maxLevelAvailable = 100; p.selectLevelPage = 10; });

@@ -120,7 +120,7 @@ public class StoryTests : Play
         Do("click ButtonDialog", "click ButtonDialog", "click ButtonDialog");
         Assert.True(Shown("FadeOut"));
         Do("wait 4");
-        Assert.Contains(Host.Active("Townsperson1").GetComponent<Animation>().playing, new[] { "applause", "applause2", "celebration", "celebration2" });
+        Assert.Contains(Host.Active("Townsperson1").GetComponent<Animation>().playing, new[] { "applause", "applause2", "celebration", "celebration2", "celebration3" });
         Do("click ButtonTheEnd");
         Assert.Equal("MainMenu", Engine.ActiveScene);
     }
