@@ -669,6 +669,8 @@ public class FarmManager : MonoBehaviour {
             // a price of 22 shows "Need 19".
             int missingCrystals = priceToPay - PlayerProfile.control.playerdata.crystals;
             boosterPrice[buttonToReset].text = "Need " + missingCrystals;
+            // Nothing was bought, so no purchase icon plays.
+            iconAnimationBooster1.SetActive(false); iconAnimationBooster2.SetActive(false); iconAnimationBooster3.SetActive(false);
         }
 
         //Reset booster count if above 99

@@ -93,7 +93,7 @@ public class LevelStarter : MonoBehaviour
 		Debug.Log ("stele " + ScoreStarFromMemory.HowManyStars (PlayerProfile.control.currentLevel));
 		Debug.Log ("moves " + SessionInfo.current.GetMovesCount());
 
-		PlayerProfile.control.playerdata.HighestLevel = PlayerProfile.control.currentLevel;
+		PlayerProfile.control.playerdata.HighestLevel = Mathf.Max(PlayerProfile.control.playerdata.HighestLevel, PlayerProfile.control.currentLevel);
 		PlayerProfile.control.playerdata.AddLevelInfo (PlayerProfile.control.currentLevel, CurrentUser.main.GetScore(PlayerProfile.control.currentLevel), ScoreStarFromMemory.HowManyStars(PlayerProfile.control.currentLevel));
 
 		PlayerProfile.control.playerdata.scoreMade = CurrentUser.main.GetScore(PlayerProfile.control.currentLevel);

@@ -341,8 +341,9 @@ public class MainMenuManager : MonoBehaviour
                 BinaryFormatter bf = new BinaryFormatter(); 
                 FileStream file = File.Open(Defines.GetSavePath() + "/profile" + (i + 1) + ".dat", FileMode.Open);     
 
-                PlayerData slotData = (PlayerData)bf.Deserialize(file);
-                file.Close();
+                PlayerData slotData;
+                try { slotData = (PlayerData)bf.Deserialize(file); }
+                finally { file.Close(); }
                 profileSlot[i].profileSlotName.text = slotData.Name.ToString();
                 profileSlot[i].profileSlotButtonText.text = Lang.Instance.GetString("main_menu_load");
                 tmpTotalProfilesFound += 1;

@@ -99,8 +99,8 @@ public class PlayerProfileSaver : MonoBehaviour
             BinaryFormatter bf = new BinaryFormatter();
             bf.Binder = new ProfileBinder();
             FileStream file = File.Open(Defines.GetSavePath() + "/" + filename, FileMode.Open);
-            PlayerProfile.control.playerdata =  (PlayerData)bf.Deserialize(file);
-            file.Close();
+            try { PlayerProfile.control.playerdata =  (PlayerData)bf.Deserialize(file); }
+            finally { file.Close(); }
 			CurrentUser.main = UserUtils.ReadProfileFromDevice ();
             Debug.Log("Profile Loaded");
             return 1;

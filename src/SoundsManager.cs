@@ -27,7 +27,7 @@ public class SoundsManager : MonoBehaviour
     public void playMusic(int musicId)
     {
         SoundManager.globalMusicVolume = PlayerProfile.control.playerdata.volumeMusic;
-        SoundManager.PlayMusic(LevelSounds[0], PlayerProfile.control.playerdata.volumeMusic, true, false, 5.0f, 5.0f);
+        SoundManager.PlayMusic(LevelSounds[musicId], PlayerProfile.control.playerdata.volumeMusic, true, false, 5.0f, 5.0f);
     }
 
     public void pauseMusic()

@@ -7,6 +7,10 @@ public class StarShower : MonoBehaviour {
 	void Start () {
 		ScoreBar.onStarGet+=OnStarGet;
 	}
+
+	void OnDestroy () {
+		ScoreBar.onStarGet-=OnStarGet;
+	}
 	
 	// Update is called once per frame
 	void Update () {

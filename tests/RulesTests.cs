@@ -1,5 +1,7 @@
+using System.Globalization;
 using System.IO;
 using ALVORIA;
+using UnityEngine;
 using Xunit;
 
 public class ProfileSaverTests : Play
@@ -100,5 +102,25 @@ public class LangTests
         Assert.Equal("Bonjour", Singleton<Lang>.Instance.GetString("hello"));
         Assert.Equal(string.Empty, Lang.Instance.GetString("missing"));
         File.Delete(file);
+    }
+}
+
+public class DialogReaderTests
+{
+    [Fact]
+    public void DialogVectorsAreReadWithADotWhateverTheCulture()
+    {
+        UnityEngine.Debug.quiet = true;
+        string file = Path.GetTempFileName();
+        File.WriteAllText(file, "<Dialogs><Dialog key=\"culture\" rotation=\"0,90.5,0\" camera=\"1.5,2,3\"><Line speaker=\"npc1\" key=\"hello\" /></Dialog></Dialogs>");
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        try
+        {
+            Dialogitem dialog = DialogReader.Instance.ReadFromFile(file)["culture"];
+            Assert.Equal(new Vector3(0, 90.5f, 0), dialog.Rotation);
+            Assert.Equal(new Vector3(1.5f, 2, 3), dialog.Camera);
+        }
+        finally { CultureInfo.CurrentCulture = culture; File.Delete(file); }
     }
 }

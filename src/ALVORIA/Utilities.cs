@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.AI;
 
@@ -5,7 +6,7 @@ namespace ALVORIA {
 	public class Utilities : Singleton<Utilities> {
 		/// <summary>
 		/// Needs exactly three parts, for example "1,2.5,0" gives (1, 2.5, 0); any other count logs
-		/// and returns zero. float.Parse follows the current culture.
+		/// and returns zero. The numbers are read with a dot, whatever the current culture.
 		/// </summary>
 		public Vector3 TransformStringToVector(string str, char split_by=',') {
 			string[] pos = str.Split(split_by);
@@ -15,7 +16,7 @@ namespace ALVORIA {
 				return new Vector3();
 			}
 
-			return new Vector3(float.Parse(pos[0]), float.Parse(pos[1]), float.Parse(pos[2]));
+			return new Vector3(float.Parse(pos[0], CultureInfo.InvariantCulture), float.Parse(pos[1], CultureInfo.InvariantCulture), float.Parse(pos[2], CultureInfo.InvariantCulture));
 		}
 	}
 }

@@ -179,13 +179,14 @@ namespace UnityEngine
             if (o is GameObject go)
             {
                 foreach (Transform child in go.transform.children.ToList()) Kill(child.gameObject);
-                foreach (Component c in go.components) { c.destroyed = true; components.Remove(c); }
+                foreach (Component c in go.components) { if (c.awoken) Call(c, "OnDestroy"); c.destroyed = true; components.Remove(c); }
                 go.destroyed = true;
                 go.transform.SetParent(null);
                 objects.Remove(go);
             }
             else if (o is Component c)
             {
+                if (c.awoken) Call(c, "OnDestroy");
                 c.destroyed = true;
                 c.gameObject.components.Remove(c);
                 components.Remove(c);
@@ -308,6 +309,7 @@ namespace UnityEngine
         public const float Rad2Deg = 57.29578f;
         public static float Clamp(float value, float min, float max) { return value < min ? min : value > max ? max : value; }
         public static float Atan2(float y, float x) { return (float)Math.Atan2(y, x); }
+        public static int Max(int a, int b) { return Math.Max(a, b); }
     }
 }
 
