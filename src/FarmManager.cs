@@ -670,7 +670,9 @@ public class FarmManager : MonoBehaviour {
             int missingCrystals = priceToPay - PlayerProfile.control.playerdata.crystals;
             boosterPrice[buttonToReset].text = "Need " + missingCrystals;
             // Nothing was bought, so no purchase icon plays.
-            iconAnimationBooster1.SetActive(false); iconAnimationBooster2.SetActive(false); iconAnimationBooster3.SetActive(false);
+            iconAnimationBooster1.SetActive(false);
+            iconAnimationBooster2.SetActive(false);
+            iconAnimationBooster3.SetActive(false);
         }
 
         //Reset booster count if above 99
