@@ -35,11 +35,11 @@ public class DialogManager : MonoBehaviour
         {
             if (Application.isEditor)
             {
-                GameDialogs = Singleton<DialogReader>.Instance.ReadFromFile(System.IO.Path.Combine("Assets", Defines.dataDialogsXML));
+                GameDialogs = DialogReader.Instance.ReadFromFile(System.IO.Path.Combine("Assets", Defines.dataDialogsXML));
             }
             else
             {
-                GameDialogs = Singleton<DialogReader>.Instance.ReadFromFile(System.IO.Path.Combine("Farm Life_Data", Defines.dataDialogsXML));
+                GameDialogs = DialogReader.Instance.ReadFromFile(System.IO.Path.Combine("Farm Life_Data", Defines.dataDialogsXML));
             }
 
         }

@@ -6,7 +6,7 @@ public class LocalizationManager : MonoBehaviour
 	[SerializeField] private string DefaultLanguage = "English";
 
 	public void OnEnable() {
-		Singleton<Lang>.Instance.SetLanguage(GetXMLPath(), DefaultLanguage);
+		Lang.Instance.SetLanguage(GetXMLPath(), DefaultLanguage);
 		Debug.Log(DefaultLanguage);
 	}
 
@@ -16,7 +16,7 @@ public class LocalizationManager : MonoBehaviour
 	/// </summary>
 	public void changeLanguage(string newLanguage) {
 		DefaultLanguage = newLanguage;
-		Singleton<Lang>.Instance.SetLanguage(GetXMLPath(), DefaultLanguage);
+		Lang.Instance.SetLanguage(GetXMLPath(), DefaultLanguage);
 
 		UILocalization[] myElements = FindObjectsOfType(typeof(UILocalization)) as UILocalization[];
 

@@ -17,6 +17,6 @@ public class UILocalization : MonoBehaviour
 
 	public void Retext()
 	{
-		GetComponent<Text>().text = Singleton<Lang>.Instance.GetString(TranslationKey);	
+		GetComponent<Text>().text = Lang.Instance.GetString(TranslationKey);	
 	}
 }

@@ -98,8 +98,7 @@ public class LangTests
         string file = Path.GetTempFileName();
         File.WriteAllText(file, "<languages><English><string name=\"hello\">Hello</string></English><French><string name=\"hello\">Bonjour</string></French></languages>");
         Lang.Instance.SetLanguage(file, "French");
-        Assert.Same(Lang.Instance, Singleton<Lang>.Instance);
-        Assert.Equal("Bonjour", Singleton<Lang>.Instance.GetString("hello"));
+        Assert.Equal("Bonjour", Lang.Instance.GetString("hello"));
         Assert.Equal(string.Empty, Lang.Instance.GetString("missing"));
         File.Delete(file);
     }
