@@ -52,13 +52,13 @@ public class PanelSelectLevel : MonoBehaviour {
 	void populatePage()
 	{
 		
-		int montacargas = 0;
+		int slotIndex = 0;
 
 		mylevel = new levelButton[10];
 
 		// erase every child from the level grid
-		Transform[] pelele = parentObject.GetComponentsInChildren<Transform>();
-		foreach (Transform child in pelele)
+		Transform[] children = parentObject.GetComponentsInChildren<Transform>();
+		foreach (Transform child in children)
 		{
 			// GetComponentsInChildren includes the parent itself, so it is skipped. Destroy is
 			// deferred to the end of the frame, so old slots still exist while the new ones are
@@ -71,34 +71,34 @@ public class PanelSelectLevel : MonoBehaviour {
 		
 		// my loop
 		for (int i = currentPage*10-9; i <= currentPage*10; i++) {
-			mylevel[montacargas] = new levelButton();
-			mylevel [montacargas].buttonLevel = Instantiate (levelSlot, parentObject.transform);
-			mylevel [montacargas].buttonLevel.transform.Find ("Text Level").GetComponent<Text> ().text = i.ToString ();
-			mylevel [montacargas].textLevel = mylevel [montacargas].buttonLevel.transform.Find ("Text Level").gameObject;
+			mylevel[slotIndex] = new levelButton();
+			mylevel [slotIndex].buttonLevel = Instantiate (levelSlot, parentObject.transform);
+			mylevel [slotIndex].buttonLevel.transform.Find ("Text Level").GetComponent<Text> ().text = i.ToString ();
+			mylevel [slotIndex].textLevel = mylevel [slotIndex].buttonLevel.transform.Find ("Text Level").gameObject;
 			
 			// Levels above maxLevelAvailable show the disabled background.
 			if (PlayerProfile.control.playerdata.maxLevelAvailable < i) {
-				mylevel [montacargas].buttonLevel.transform.Find ("Background").gameObject.SetActive (false);
-				mylevel [montacargas].buttonLevel.transform.Find ("Background Disabled").gameObject.SetActive (true);
+				mylevel [slotIndex].buttonLevel.transform.Find ("Background").gameObject.SetActive (false);
+				mylevel [slotIndex].buttonLevel.transform.Find ("Background Disabled").gameObject.SetActive (true);
 			} else {
-				mylevel [montacargas].buttonLevel.transform.Find ("Background").gameObject.SetActive (true);
-				mylevel [montacargas].buttonLevel.transform.Find ("Background Disabled").gameObject.SetActive (false);
+				mylevel [slotIndex].buttonLevel.transform.Find ("Background").gameObject.SetActive (true);
+				mylevel [slotIndex].buttonLevel.transform.Find ("Background Disabled").gameObject.SetActive (false);
 			}
 
 			// Levels with no record, or a star count outside 1 to 3, turn no star on.
 			if(PlayerProfile.control.playerdata.Levels.ContainsKey(i)){
 
 				if (PlayerProfile.control.playerdata.Levels[i].Stars == 1 ) {
-					mylevel [montacargas].buttonLevel.transform.Find ("Star1").gameObject.SetActive (true);
+					mylevel [slotIndex].buttonLevel.transform.Find ("Star1").gameObject.SetActive (true);
 				}
 				else if (PlayerProfile.control.playerdata.Levels[i].Stars == 2 ) {
-					mylevel [montacargas].buttonLevel.transform.Find ("Star1").gameObject.SetActive (true);
-					mylevel [montacargas].buttonLevel.transform.Find ("Star2").gameObject.SetActive (true);
+					mylevel [slotIndex].buttonLevel.transform.Find ("Star1").gameObject.SetActive (true);
+					mylevel [slotIndex].buttonLevel.transform.Find ("Star2").gameObject.SetActive (true);
 				}
 				else if (PlayerProfile.control.playerdata.Levels[i].Stars == 3 ) {
-					mylevel [montacargas].buttonLevel.transform.Find ("Star1").gameObject.SetActive (true);
-					mylevel [montacargas].buttonLevel.transform.Find ("Star2").gameObject.SetActive (true);
-					mylevel [montacargas].buttonLevel.transform.Find ("Star3").gameObject.SetActive (true);
+					mylevel [slotIndex].buttonLevel.transform.Find ("Star1").gameObject.SetActive (true);
+					mylevel [slotIndex].buttonLevel.transform.Find ("Star2").gameObject.SetActive (true);
+					mylevel [slotIndex].buttonLevel.transform.Find ("Star3").gameObject.SetActive (true);
 				}
 				
 				
@@ -111,7 +111,7 @@ public class PanelSelectLevel : MonoBehaviour {
 			
 			
 
-			montacargas++;
+			slotIndex++;
 		}
 
         // The page total is fixed at 10 to match the limit in nextPage.

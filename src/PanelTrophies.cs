@@ -25,14 +25,14 @@ public class PanelTrophies : MonoBehaviour {
 	
 	public void populatePage()
 	{
-		int montacargas = 0;
+		int slotIndex = 0;
 		
 		// Ten entries are allocated, but at most four are filled per page.
 		myTrophy = new trophyGameObject[10];
 
 		// erase every child from the trophy wall
-		Transform[] pelele = parentObject.GetComponentsInChildren<Transform>();
-		foreach (Transform child in pelele)
+		Transform[] children = parentObject.GetComponentsInChildren<Transform>();
+		foreach (Transform child in children)
 		{
 			if (child.gameObject != parentObject)
 			{
@@ -46,66 +46,66 @@ public class PanelTrophies : MonoBehaviour {
 				break;
 			}
 
-				myTrophy[montacargas] = new trophyGameObject();
-				myTrophy[montacargas].wholeObject = Instantiate (trophySlot, parentObject.transform);
-				myTrophy [montacargas].wholeObject.transform.Find ("Name").GetComponent<Text> ().text = PlayerProfile.control.playerdata.trophy [i].Name;
+				myTrophy[slotIndex] = new trophyGameObject();
+				myTrophy[slotIndex].wholeObject = Instantiate (trophySlot, parentObject.transform);
+				myTrophy [slotIndex].wholeObject.transform.Find ("Name").GetComponent<Text> ().text = PlayerProfile.control.playerdata.trophy [i].Name;
 				// shortDesc is indexed by level-1, so a trophy's level must be at least 1.
-				myTrophy [montacargas].wholeObject.transform.Find ("Description").GetComponent<Text> ().text = PlayerProfile.control.playerdata.trophy [i].shortDesc [PlayerProfile.control.playerdata.trophy[i].level-1].ToString();
-                myTrophy [montacargas].wholeObject.transform.Find ("Slider").GetComponent<Slider> ().minValue = 0;
-                myTrophy [montacargas].wholeObject.transform.Find ("Slider").GetComponent<Slider> ().maxValue = PlayerProfile.control.playerdata.trophy [i].progressMax;
-                myTrophy[montacargas].wholeObject.transform.Find ("Slider").GetComponent<Slider>().value = PlayerProfile.control.playerdata.trophy[i].progress;
+				myTrophy [slotIndex].wholeObject.transform.Find ("Description").GetComponent<Text> ().text = PlayerProfile.control.playerdata.trophy [i].shortDesc [PlayerProfile.control.playerdata.trophy[i].level-1].ToString();
+                myTrophy [slotIndex].wholeObject.transform.Find ("Slider").GetComponent<Slider> ().minValue = 0;
+                myTrophy [slotIndex].wholeObject.transform.Find ("Slider").GetComponent<Slider> ().maxValue = PlayerProfile.control.playerdata.trophy [i].progressMax;
+                myTrophy[slotIndex].wholeObject.transform.Find ("Slider").GetComponent<Slider>().value = PlayerProfile.control.playerdata.trophy[i].progress;
                 // The claim button stores the trophy index so that collectReward pays the right
                 // trophy.
-                myTrophy [montacargas].wholeObject.transform.Find ("Claim").gameObject.GetComponent<ButtonClaimReward>().trophyId = i;
-                myTrophy [montacargas].wholeObject.transform.Find ("Slider").gameObject.transform.Find ("Text").GetComponent<Text> ().text = PlayerProfile.control.playerdata.trophy [i].progress + "/" +
+                myTrophy [slotIndex].wholeObject.transform.Find ("Claim").gameObject.GetComponent<ButtonClaimReward>().trophyId = i;
+                myTrophy [slotIndex].wholeObject.transform.Find ("Slider").gameObject.transform.Find ("Text").GetComponent<Text> ().text = PlayerProfile.control.playerdata.trophy [i].progress + "/" +
                                                             PlayerProfile.control.playerdata.trophy [i].progressMax;
 
                 // The panel and farm manager are handed over so that a claim can redraw this page
                 // and the farm texts.
-                myTrophy [montacargas].wholeObject.transform.Find ("Claim").gameObject.GetComponent<ButtonClaimReward>().GetComponent<ButtonClaimReward>().objectPanel = gameObject.GetComponent<PanelTrophies>();
-                myTrophy [montacargas].wholeObject.transform.Find ("Claim").gameObject.GetComponent<ButtonClaimReward>().GetComponent<ButtonClaimReward>().objectFarmManager = myFarmManager;
+                myTrophy [slotIndex].wholeObject.transform.Find ("Claim").gameObject.GetComponent<ButtonClaimReward>().GetComponent<ButtonClaimReward>().objectPanel = gameObject.GetComponent<PanelTrophies>();
+                myTrophy [slotIndex].wholeObject.transform.Find ("Claim").gameObject.GetComponent<ButtonClaimReward>().GetComponent<ButtonClaimReward>().objectFarmManager = myFarmManager;
 
 
                 // The claim text, diamond and button appear only while a reward is pending.
                 if (PlayerProfile.control.playerdata.trophy [i].totalRewards > 0) {
-                    myTrophy [montacargas].wholeObject.transform.Find ("Text Claim").GetComponent<Text> ().text = "+" + PlayerProfile.control.playerdata.trophy [i].totalRewards.ToString ();
+                    myTrophy [slotIndex].wholeObject.transform.Find ("Text Claim").GetComponent<Text> ().text = "+" + PlayerProfile.control.playerdata.trophy [i].totalRewards.ToString ();
 
-                    myTrophy [montacargas].wholeObject.transform.Find ("Text Claim").gameObject.SetActive (true);
-                    myTrophy [montacargas].wholeObject.transform.Find ("Image Diamond").gameObject.SetActive (true);
-                    myTrophy [montacargas].wholeObject.transform.Find ("Claim").gameObject.SetActive (true);
+                    myTrophy [slotIndex].wholeObject.transform.Find ("Text Claim").gameObject.SetActive (true);
+                    myTrophy [slotIndex].wholeObject.transform.Find ("Image Diamond").gameObject.SetActive (true);
+                    myTrophy [slotIndex].wholeObject.transform.Find ("Claim").gameObject.SetActive (true);
                 } else {
-                    myTrophy [montacargas].wholeObject.transform.Find ("Text Claim").gameObject.SetActive (false);
-                    myTrophy [montacargas].wholeObject.transform.Find ("Image Diamond").gameObject.SetActive (false);
-                    myTrophy [montacargas].wholeObject.transform.Find ("Claim").gameObject.SetActive (false);
+                    myTrophy [slotIndex].wholeObject.transform.Find ("Text Claim").gameObject.SetActive (false);
+                    myTrophy [slotIndex].wholeObject.transform.Find ("Image Diamond").gameObject.SetActive (false);
+                    myTrophy [slotIndex].wholeObject.transform.Find ("Claim").gameObject.SetActive (false);
                 }
 
                 // Medals add up: level 2 shows bronze, and level 3 adds silver. Gold also needs
                 // progress equal to progressMax. Nothing switches a medal off here, so each
                 // rebuild depends on fresh slot instances.
                 if (PlayerProfile.control.playerdata.trophy [i].level == 2){
-                    myTrophy[montacargas].wholeObject.transform.Find("Image Trophies").gameObject.transform.
+                    myTrophy[slotIndex].wholeObject.transform.Find("Image Trophies").gameObject.transform.
                         Find("Bronze").gameObject.SetActive(true);
                 }
 
                 if (PlayerProfile.control.playerdata.trophy[i].level == 3)
                 {
-                    myTrophy[montacargas].wholeObject.transform.Find("Image Trophies").gameObject.transform.
+                    myTrophy[slotIndex].wholeObject.transform.Find("Image Trophies").gameObject.transform.
                         Find("Bronze").gameObject.SetActive(true);
-                    myTrophy[montacargas].wholeObject.transform.Find("Image Trophies").gameObject.transform.
+                    myTrophy[slotIndex].wholeObject.transform.Find("Image Trophies").gameObject.transform.
                         Find("Silver").gameObject.SetActive(true);
                 }
                 if (PlayerProfile.control.playerdata.trophy[i].level == 3 && PlayerProfile.control.playerdata.trophy[i].progress == PlayerProfile.control.playerdata.trophy[i].progressMax)
                 {
-                    myTrophy[montacargas].wholeObject.transform.Find("Image Trophies").gameObject.transform.
+                    myTrophy[slotIndex].wholeObject.transform.Find("Image Trophies").gameObject.transform.
                         Find("Bronze").gameObject.SetActive(true);
-                    myTrophy[montacargas].wholeObject.transform.Find("Image Trophies").gameObject.transform.
+                    myTrophy[slotIndex].wholeObject.transform.Find("Image Trophies").gameObject.transform.
                         Find("Silver").gameObject.SetActive(true);
-                    myTrophy[montacargas].wholeObject.transform.Find("Image Trophies").gameObject.transform.
+                    myTrophy[slotIndex].wholeObject.transform.Find("Image Trophies").gameObject.transform.
                         Find("Gold").gameObject.SetActive(true);
                 }
 
 
-                montacargas++;
+                slotIndex++;
 		}
 
         // The page total is fixed at 3 to match the limit in nextPage.
