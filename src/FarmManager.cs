@@ -573,19 +573,19 @@ public class FarmManager : MonoBehaviour {
     /// </summary>
     public void updateBoosterPanel() {
         if (boosterSelected == 0) {
-            boosterPrice[0].text = 5.ToString();
-            boosterPrice[1].text = 22.ToString();
-            boosterPrice[2].text = 40.ToString();
+            boosterPrice[0].text = "5";
+            boosterPrice[1].text = "22";
+            boosterPrice[2].text = "40";
         }
         if (boosterSelected == 1) {
-            boosterPrice[0].text = 8.ToString();
-            boosterPrice[1].text = 36.ToString();
-            boosterPrice[2].text = 64.ToString();
+            boosterPrice[0].text = "8";
+            boosterPrice[1].text = "36";
+            boosterPrice[2].text = "64";
         }
         if (boosterSelected == 2) {
-            boosterPrice[0].text = 10.ToString();
-            boosterPrice[1].text = 45.ToString();
-            boosterPrice[2].text = 80.ToString();
+            boosterPrice[0].text = "10";
+            boosterPrice[1].text = "45";
+            boosterPrice[2].text = "80";
         }
         textCrystalsInBoosterPanel.text = PlayerProfile.control.playerdata.crystals.ToString();
     }
@@ -780,8 +780,7 @@ public class FarmManager : MonoBehaviour {
         }
         else {
             panelBuildStructure.SetActive(false);
-            Vector3 point = new Vector3();
-            point = building[buildingSelected].cameraPos;
+            Vector3 point = building[buildingSelected].cameraPos;
             // Keeps the current camera height, so only the horizontal position moves toward the
             // building.
             point.y = gameCamera.transform.position.y;

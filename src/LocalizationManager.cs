@@ -34,6 +34,6 @@ public class LocalizationManager : MonoBehaviour
 			return System.IO.Path.Combine(System.IO.Path.Combine("Assets", Defines.dataLocalizationFolder), "lang." + DefaultLanguage.ToLower() + ".xml");
 		}
 
-		return System.IO.Path.Combine(System.IO.Path.Combine("Farm Life_Data", Defines.dataLocalizationFolder), "lang." + DefaultLanguage.ToLower() + ".xml"); ;
+		return System.IO.Path.Combine(System.IO.Path.Combine("Farm Life_Data", Defines.dataLocalizationFolder), "lang." + DefaultLanguage.ToLower() + ".xml");
 	}
 }	

@@ -62,8 +62,8 @@ public class PanelTrophies : MonoBehaviour {
 
                 // The panel and farm manager are handed over so that a claim can redraw this page
                 // and the farm texts.
-                myTrophy [slotIndex].wholeObject.transform.Find ("Claim").gameObject.GetComponent<ButtonClaimReward>().GetComponent<ButtonClaimReward>().objectPanel = gameObject.GetComponent<PanelTrophies>();
-                myTrophy [slotIndex].wholeObject.transform.Find ("Claim").gameObject.GetComponent<ButtonClaimReward>().GetComponent<ButtonClaimReward>().objectFarmManager = myFarmManager;
+                myTrophy [slotIndex].wholeObject.transform.Find ("Claim").gameObject.GetComponent<ButtonClaimReward>().objectPanel = gameObject.GetComponent<PanelTrophies>();
+                myTrophy [slotIndex].wholeObject.transform.Find ("Claim").gameObject.GetComponent<ButtonClaimReward>().objectFarmManager = myFarmManager;
 
 
                 // The claim text, diamond and button appear only while a reward is pending.
