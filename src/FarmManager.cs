@@ -1101,9 +1101,8 @@ public class FarmManager : MonoBehaviour {
         textGloves.text = PlayerProfile.control.playerdata.GetBoosterCount(ItemID.glove).ToString();
         textFireworks.text = PlayerProfile.control.playerdata.GetBoosterCount(ItemID.firework).ToString();
         int trophyReward = 0;
-        // Sums the rewards of the first 10 trophies, so the trophy array needs at least 10
-        // entries. The counter is shown only when the sum is above zero.
-        for (int i = 0; i < 10; i++) {
+        // Sums the rewards of every trophy. The counter is shown only when the sum is above zero.
+        for (int i = 0; i < PlayerData.trophySize; i++) {
             trophyReward += PlayerProfile.control.playerdata.trophy[i].totalRewards;
             TrophiesCounter.text = trophyReward.ToString();
         }

@@ -35,7 +35,7 @@ public class LevelStarter : MonoBehaviour
 			LevelStarter.SaveEndLevel("nivel terminat");
 		});
 
-		Project.onSlotContentDestroyed.AddListener(OnContentDestroyed2);
+		Project.onSlotContentDestroyed.AddListener(OnContentDestroyed);
 	}
 		
 
@@ -58,7 +58,7 @@ public class LevelStarter : MonoBehaviour
 	public static void OnHitSolution(HitContext arg0){
 	}
 
-	public static void OnContentDestroyed2(ISlotContent content){
+	public static void OnContentDestroyed(ISlotContent content){
 		if (content is SimpleChip) {
 			LevelBreaksInfo.Add(content.colored.color.ToString());
 		}

@@ -42,7 +42,7 @@ public class PanelTrophies : MonoBehaviour {
 		
 		// my loop
 		for (int i = currentPage*4-4; i < currentPage*4; i++) {
-			if (i >= 10 || i == -4) {
+			if (i >= PlayerData.trophySize || i == -4) {
 				break;
 			}
 
